@@ -6,7 +6,7 @@ public class TasksHandling : MonoBehaviour
 	Tasks current_task;
 	GameManager manager;
 	CameraControl camera_view;
-	Task current_actuvity;
+	Task current_activity;
 	VehicleControls vc;
 	RescueTaskHandling rescue_task;
 	bool multi_tasking;
@@ -25,22 +25,22 @@ public class TasksHandling : MonoBehaviour
 	{
 		current_task = task;
 		// The scene object name is built from the task counter, e.g. count_task 2 gives "Task2".
-		current_actuvity = GameObject.Find ("Task" + DataStorage.count_task).GetComponent<Task> ();
+		current_activity = GameObject.Find ("Task" + DataStorage.count_task).GetComponent<Task> ();
 
 		if (current_task == Tasks.FireMenPick || current_task == Tasks.FireMenDrop || current_task == Tasks.SafePersonsDrop) {
 			CommonEvents ();
 		}
 
 		if (current_task == Tasks.FireMenPick) {
-			current_actuvity.PickfireFighter (); // Invoking Fire Fighter Pick Up
+			current_activity.PickfireFighter (); // Invoking Fire Fighter Pick Up
 			StartCoroutine (waitForPickFireFighter ()); //Complete this Task and move towards next task 
 		} else if (current_task == Tasks.FireMenDrop) {
 			
-			current_actuvity.DropfireFighter (); //Invoking Fire Fighter Route
+			current_activity.DropfireFighter (); //Invoking Fire Fighter Route
 			StartCoroutine (waitForDrop ()); // Complete this Task and move towards Next Task
 		} else if (current_task == Tasks.SafePersonsDrop) {
 			
-			current_actuvity.DropCivilian (); // Civilian Drop Off
+			current_activity.DropCivilian (); // Civilian Drop Off
 			StartCoroutine (waitForDrop ()); // Complete this Task and move towards next Task
 		} else if (current_task == Tasks.FireExtinguish || current_task == Tasks.FireLadderTask) {
 			vc.PlayerStop ();
@@ -73,7 +73,7 @@ public class TasksHandling : MonoBehaviour
 			rescue_task.Water (false);
 			// The fire ladder task goes straight into the ladder part by enabling the next
 			// parking.
-			current_actuvity.ActiveNextParking ();
+			current_activity.ActiveNextParking ();
 			multi_tasking = true;
 		
 			camera_view.ResetCamera ();
@@ -106,7 +106,7 @@ public class TasksHandling : MonoBehaviour
 	{
 		// NextTaskActive enables the next task; on false the counter moves on, on true panel 3 is
 		// shown.
-		if (!current_actuvity.NextTaskActive ()) {
+		if (!current_activity.NextTaskActive ()) {
 			DataStorage.count_task++;
 			camera_view.RescueScenarioView ();
 		} else {
@@ -140,7 +140,7 @@ public class TasksHandling : MonoBehaviour
 	IEnumerator waitForPickSafePerson ()
 	{
 		yield return new WaitForSeconds (3);
-		current_actuvity.PickCivilian ();
+		current_activity.PickCivilian ();
 	}
 
 	public void LadderInEvent ()
