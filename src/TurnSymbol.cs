@@ -4,15 +4,15 @@ using System.Collections;
 public class TurnSymbol : MonoBehaviour
 {
 
-	bool check, symbol_active;
+	bool blink_on, symbol_active;
 	public GameObject[] turn_images;
 	public GameObject slow_down_warning;
-	bool c;
+	bool shown;
 	int index;
 
 	void Start ()
 	{
-		c = true;
+		shown = true;
 
 	}
 
@@ -20,11 +20,11 @@ public class TurnSymbol : MonoBehaviour
 	void Update ()
 	{
 		if (symbol_active) {
-			// check flips every 0.3 seconds, so the symbol and warning blink until turned off.
-			if (c != check) {
-				turn_images [index].SetActive (check);
-				slow_down_warning.SetActive (check);
-				c = check;
+			// blink_on flips every 0.3 seconds, so the symbol and warning blink until turned off.
+			if (shown != blink_on) {
+				turn_images [index].SetActive (blink_on);
+				slow_down_warning.SetActive (blink_on);
+				shown = blink_on;
 				StartCoroutine (wait ());
 			}
 		}
@@ -33,7 +33,7 @@ public class TurnSymbol : MonoBehaviour
 	IEnumerator wait ()
 	{
 		yield return new WaitForSeconds (0.3f);
-		check = !check;
+		blink_on = !blink_on;
 	}
 
 	public void symbolHandling (bool value, int i)
