@@ -12,7 +12,7 @@ public class SoundManager : MonoBehaviour
 	bool water_sound_on;
 	public Sprite[] slider_bar_sprites;
 	public Image[] music_sound;
-	bool siren;
+	bool siren_muted;
 
 
 
@@ -30,7 +30,7 @@ public class SoundManager : MonoBehaviour
 			audio_source [i].volume = DataStorage.SoundVolume ();
 		}
 
-		siren = true;
+		siren_muted = true;
 	}
 
 	//Updates the SilderBar, according to the float value
@@ -52,9 +52,9 @@ public class SoundManager : MonoBehaviour
 
 	public void Horn ()
 	{
-		// siren is the mute state of source 4, so toggling flips the siren on or off.
-		siren = !siren;
-		audio_source [4].mute = siren;
+		// siren_muted is the mute state of source 4, so toggling flips the siren on or off.
+		siren_muted = !siren_muted;
+		audio_source [4].mute = siren_muted;
 	}
 
 
@@ -125,8 +125,8 @@ public class SoundManager : MonoBehaviour
 			audio_source [3].mute = true;
 			// Turning sound off also mutes the siren, and marks it so the next Horn call turns it
 			// back on.
-			if (!siren) {
-				siren = true;
+			if (!siren_muted) {
+				siren_muted = true;
 				audio_source [4].mute = true;
 			}
 		}
