@@ -8,7 +8,7 @@ public class SignalsHandling : MonoBehaviour
 	public Material[] signals_materials;
 	int green_index;
 	public GameObject[] trigger_position;
-	bool check;
+	bool green_on;
 
 	void Start ()
 	{
@@ -23,7 +23,7 @@ public class SignalsHandling : MonoBehaviour
 	IEnumerator yellowWait ()
 	{
 		
-		check = false;
+		green_on = false;
 
 		poles [green_index].transform.GetChild (0).GetComponent<Renderer> ().material = signals_materials [1];
 		poles [green_index].transform.GetChild (2).GetComponent<Renderer> ().material = signals_materials [4];
@@ -53,7 +53,7 @@ public class SignalsHandling : MonoBehaviour
 			if (i == green_index) {
 				poles [green_index].transform.GetChild (0).GetComponent<Renderer> ().material = signals_materials [0];
 				poles [green_index].transform.GetChild (1).GetComponent<Renderer> ().material = signals_materials [3];
-				check = true;
+				green_on = true;
 			} else {
 				poles [i].transform.GetChild (1).GetComponent<Renderer> ().material = signals_materials [2];
 			}
@@ -66,7 +66,7 @@ public class SignalsHandling : MonoBehaviour
 
 	void Update ()
 	{
-		if (check) {
+		if (green_on) {
 			// Moves the green pole's child 3 20 units down every frame, far from the traffic.
 			poles [green_index].transform.GetChild (3).transform.Translate ((Vector3.down * 20));
 		}

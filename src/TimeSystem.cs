@@ -10,7 +10,7 @@ public class TimeSystem : MonoBehaviour
 	float time;
 	string timeFormat;
 	GameManager manager;
-	bool check;
+	bool counting;
 	float total_time;
 
 	void Start ()
@@ -18,7 +18,7 @@ public class TimeSystem : MonoBehaviour
 		manager = GetComponent<GameManager> ();
 		// Levels reuse five time limits; level 7 uses required_time[2].
 		time = required_time [DataStorage.current_level % 5];
-		check = true;
+		counting = true;
 		total_time = time;
 
 	}
@@ -26,7 +26,7 @@ public class TimeSystem : MonoBehaviour
 
 	void Update ()
 	{
-		if (check) {
+		if (counting) {
 			time -= Time.deltaTime;
 
 			float minute = time / 60;
@@ -42,20 +42,20 @@ public class TimeSystem : MonoBehaviour
 			// Stops counting so the time-out panel opens once.
 			if (time <= 0) {
 				manager.RewardedPanel ();
-				check = false;
+				counting = false;
 			}
 		}
 	}
 
 	public void TimeStopResume (bool value)
 	{
-		check = value;
+		counting = value;
 	}
 
 	public void ResetTime (float t)
 	{
 		time = t;
-		check = true;
+		counting = true;
 		// Added time is summed so GameOverTime shows total time used.
 		total_time += t;
 	}
