@@ -68,8 +68,7 @@ public class RandomIconsHandling : MonoBehaviour
 		for (int i = 0; i < icon_positions.Length; i++) {
 			link_index [i] = DuplicationCheck (i);
 
-			int index = link_index [i];
-			icon_positions [i].sprite = icons [index];
+			icon_positions [i].sprite = icons [link_index [i]];
 			anim [i].Play ();
 		}
 
@@ -116,14 +115,11 @@ public class RandomIconsHandling : MonoBehaviour
 	{
 		if (name == "Game1") {
 			// Links are indexed by the icon shown in that slot, so links must line up with icons.
-			int index = link_index [0];
-			Application.OpenURL (links [index]);
+			Application.OpenURL (links [link_index [0]]);
 		} else if (name == "Game2") {
-			int index = link_index [1];
-			Application.OpenURL (links [index]);
+			Application.OpenURL (links [link_index [1]]);
 		} else if (name == "Game3") {
-			int index = link_index [2];
-			Application.OpenURL (links [index]);
+			Application.OpenURL (links [link_index [2]]);
 		}
 	}
 

@@ -29,15 +29,13 @@ public class TimeSystem : MonoBehaviour
 		if (counting) {
 			time -= Time.deltaTime;
 
-			float minute = time / 60;
-			int min = (int)minute;
+			int min = (int)(time / 60);
 
 			// 125.4 seconds gives 2 minutes and 5 seconds, shown as "02:05".
-			float sec = time % 60;
-			int seconds = (int)sec;
+			int seconds = (int)(time % 60);
 
 			timeFormat = string.Format ("{0:00}:{1:00}", min, seconds);
-			timer.text = string.Empty + timeFormat;
+			timer.text = timeFormat;
 
 			// Stops counting so the time-out panel opens once.
 			if (time <= 0) {
@@ -65,13 +63,11 @@ public class TimeSystem : MonoBehaviour
 		// Time used is total granted minus what remains.
 		total_time = total_time - time;
 
-		float minute = total_time / 60;
-		int min = (int)minute;
+		int min = (int)(total_time / 60);
 
-		float sec = total_time % 60;
-		int seconds = (int)sec;
+		int seconds = (int)(total_time % 60);
 
 		timeFormat = string.Format ("{0:00}:{1:00}", min, seconds);
-		timer2.text = string.Empty + timeFormat;
+		timer2.text = timeFormat;
 	}
 }
