@@ -28,7 +28,7 @@ public class SignalsHandling : MonoBehaviour
 		poles [green_index].transform.GetChild (0).GetComponent<Renderer> ().material = signals_materials [1];
 		poles [green_index].transform.GetChild (2).GetComponent<Renderer> ().material = signals_materials [4];
 		// Child 3 is returned to its trigger spot and then pushed down in Update while green.
-		poles [green_index].transform.GetChild (3).transform.position = trigger_position [green_index].transform.position;
+		poles [green_index].transform.GetChild (3).position = trigger_position [green_index].transform.position;
 
 		// Wraps around, so with 4 poles the order is 0, 1, 2, 3, 0.
 		green_index++;
@@ -68,7 +68,7 @@ public class SignalsHandling : MonoBehaviour
 	{
 		if (green_on) {
 			// Moves the green pole's child 3 20 units down every frame, far from the traffic.
-			poles [green_index].transform.GetChild (3).transform.Translate ((Vector3.down * 20));
+			poles [green_index].transform.GetChild (3).Translate (Vector3.down * 20);
 		}
 	}
 

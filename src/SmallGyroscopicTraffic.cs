@@ -5,7 +5,7 @@ using FluffyUnderware.Curvy.Examples;
 public class SmallGyroscopicTraffic : MonoBehaviour
 {
 	public int speed;
-	FluffyUnderware.Curvy.Examples.MotorController motor_controller;
+	MotorController motor_controller;
 	/// <summary>
 	/// Set by the station methods so leaving a traffic trigger won't restart a car stopped at a
 	/// station.
@@ -14,7 +14,7 @@ public class SmallGyroscopicTraffic : MonoBehaviour
 
 	void Start ()
 	{
-		motor_controller = GetComponent<FluffyUnderware.Curvy.Examples.MotorController> ();
+		motor_controller = GetComponent<MotorController> ();
 		motor_controller.Speed = speed;
 	}
 

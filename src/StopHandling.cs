@@ -26,7 +26,7 @@ public class StopHandling : MonoBehaviour
 	public void CivilianMove ()
 	{
 		// Child 0 holds this stop's civilians; they walk to the vehicle's pick trigger.
-		GameObject civilian_group = transform.transform.GetChild (0).gameObject;
+		GameObject civilian_group = transform.GetChild (0).gameObject;
 
 		for (int i = 0; i < civilian_group.transform.childCount; i++) {
 
@@ -68,9 +68,9 @@ public class StopHandling : MonoBehaviour
 		for (int i = (drop_count - 1); i >= 0; i--) {
 			drop_passenger.transform.GetChild (0).gameObject.SetActive (true);
 			drop_passenger.transform.GetChild (0).GetComponent<Rigidbody> ().isKinematic = false;
-			drop_passenger.transform.GetChild (0).GetComponent<UnityStandardAssets.Characters.ThirdPerson.AICharacterControl> ().target = drop_target.transform.GetChild (index++);
+			drop_passenger.transform.GetChild (0).GetComponent<UnityStandardAssets.Characters.ThirdPerson.AICharacterControl> ().target = drop_target.GetChild (index++);
 			Debug.Log (index + " 1 in");
-			drop_passenger.transform.GetChild (0).transform.parent = null;
+			drop_passenger.transform.GetChild (0).parent = null;
 			yield return new WaitForSeconds (1.5f);
 		}
 	}

@@ -45,7 +45,7 @@ public class Task : MonoBehaviour
 		for (int i = 0; i < fire_fighter.transform.childCount; i++) {
 			// Each firefighter walks to the drop point with the same index, so DropPoints needs at
 			// least as many children.
-			fire_fighter.transform.GetChild (i).GetComponent<UnityStandardAssets.Characters.ThirdPerson.AICharacterControl> ().target = drop_points.transform.GetChild (i);
+			fire_fighter.transform.GetChild (i).GetComponent<UnityStandardAssets.Characters.ThirdPerson.AICharacterControl> ().target = drop_points.GetChild (i);
 			fire_fighter.transform.GetChild (i).GetComponent<UnityEngine.AI.NavMeshAgent> ().speed = 0.4f;
 		}
 	}
@@ -57,7 +57,7 @@ public class Task : MonoBehaviour
 		pick_civilian = GameObject.Find ("PickCivilian");
 
 		for (int i = 0; i < pick_civilian.transform.childCount; i++) {
-			pick_civilian.transform.GetChild (i).GetComponent<UnityStandardAssets.Characters.ThirdPerson.AICharacterControl> ().target = pick_civilian_point.transform.GetChild (i);
+			pick_civilian.transform.GetChild (i).GetComponent<UnityStandardAssets.Characters.ThirdPerson.AICharacterControl> ().target = pick_civilian_point.GetChild (i);
 			pick_civilian.transform.GetChild (i).GetComponent<UnityEngine.AI.NavMeshAgent> ().speed = 0.4f;
 		}
 	}
@@ -67,7 +67,7 @@ public class Task : MonoBehaviour
 	{
 		for (int i = 0; i < drop_civilian.transform.childCount; i++) {
 			drop_civilian.transform.GetChild (i).gameObject.SetActive (true);
-			drop_civilian.transform.GetChild (i).GetComponent<UnityStandardAssets.Characters.ThirdPerson.AICharacterControl> ().target = drop_points.transform.GetChild (i);
+			drop_civilian.transform.GetChild (i).GetComponent<UnityStandardAssets.Characters.ThirdPerson.AICharacterControl> ().target = drop_points.GetChild (i);
 			drop_civilian.transform.GetChild (i).GetComponent<UnityEngine.AI.NavMeshAgent> ().speed = 0.4f;
 		}
 	}
@@ -80,7 +80,7 @@ public class Task : MonoBehaviour
 		GameObject parking = transform.FindChild ("Parking").gameObject;
 		if (parking.transform.childCount > 0) {
 			parking.transform.GetChild (0).gameObject.SetActive (true);
-			Destroy (GameObject.Find ("PickCivilian").gameObject);
+			Destroy (GameObject.Find ("PickCivilian"));
 		}
 	}
 
